@@ -151,8 +151,11 @@ public class JobTests : LevelTest
         Assert.True(O("Shockwaves").GetComponent<ParticleSystem>().isPlaying);
         Assert.True(eyes.GetComponent<AudioSource>().isPlaying);
         Assert.Equal(0.03f, eyes.GetComponent<AudioSource>().volume);
-        lightning.Stop();
+        eyes.GetComponent<AudioSource>().Stop();
         Engine.Frame();
+        Assert.False(eyes.GetComponent<AudioSource>().isPlaying);
+        lightning.Stop();
+        Engine.Frame(2);
         Assert.False(lightning.isPlaying);
 
         EyeManager.eyeHealth = 100;
@@ -160,6 +163,9 @@ public class JobTests : LevelTest
         Assert.True(O("SceneLight").activeInHierarchy);
         Assert.Same(original, renderer.material);
         Assert.False(O("Shockwaves").GetComponent<ParticleSystem>().isPlaying);
+        EyeManager.eyeHealth = 0;
+        Engine.Frame();
+        Assert.True(lightning.isPlaying && eyes.GetComponent<AudioSource>().isPlaying);
     }
 
     [Fact]
@@ -189,6 +195,9 @@ public class JobTests : LevelTest
         Assert.Empty(Active<EnemyController>());
         Assert.Equal(1, EnemyCounter.deadEnemies);
         Assert.Equal(0.1f, O("Eyes").GetComponent<AudioSource>().volume);
+        O("Eyes").GetComponent<AudioSource>().Stop();
+        Engine.Frame();
+        Assert.False(O("Eyes").GetComponent<AudioSource>().isPlaying);
     }
 
     [Fact]
@@ -359,6 +368,9 @@ public class JobTests : LevelTest
         EyeManager.eyeHealth = 0;
         Engine.Frame(2);
         Assert.Equal((0.2f, 0f), (music.darkMusic.volume, music.mainMusic.volume));
+        EyeManager.eyeHealth = 100;
+        Engine.Frame(2);
+        Assert.Equal((0f, 0.2f), (music.darkMusic.volume, music.mainMusic.volume));
     }
 
     [Fact]
@@ -374,6 +386,14 @@ public class JobTests : LevelTest
         Press(KeyCode.Escape);
         Assert.True(sound.isPlaying);
         Assert.InRange(sound.pitch, 0.8f, 1.2f);
+        sound.Stop();
+        Engine.Frame();
+        Assert.False(sound.isPlaying);
+        EyeManager.eyeHealth = 100;
+        Engine.Frame(2);
+        EyeManager.eyeHealth = 0;
+        Engine.Frame(2);
+        Assert.True(sound.isPlaying);
         mixer.killSoundOnDisable = true;
         Engine.Frame();
         Assert.False(sound.isPlaying);

@@ -21,6 +21,7 @@ public class RuleTests : LevelTest
         Press(KeyCode.F);
         Assert.Equal(50, EyeManager.eyeHealth);
         Assert.False(O("Burst").GetComponent<ParticleSystem>().isPlaying);
+        Assert.True(enemy.gameObject.activeInHierarchy);
         Assert.Equal(3, enemy.enemyHealth);
     }
 
