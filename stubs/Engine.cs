@@ -127,7 +127,6 @@ namespace UnityEngine
     {
         public GameObject gameObject;
         public Transform transform => gameObject.transform;
-        public string tag => gameObject.tag;
         internal override bool gone => gameObject.gone;
 
         public bool CompareTag(string tag) => gameObject.CompareTag(tag);
