@@ -43,7 +43,7 @@ public class NonArrMixer : MonoBehaviour
         {
             isPlaying = true;
             PlaySound();
-        } else if (playSoundOnEnable && !aSelf.isPlaying && audioTrigger.activeInHierarchy)
+        } else if (playSoundOnEnable && !audioTrigger.activeInHierarchy)
         {
             isPlaying = false;
         }

@@ -32,9 +32,8 @@ public class SpacebarJump : MonoBehaviour
 
         if(isGrounded && !isJumping)
         {
-            // Scales y by a clamped copy of itself while grounded; any upward velocity becomes
-            // zero.
-            rbSelf.velocity = Vector3.Scale(rbSelf.velocity, new Vector3(1,Mathf.Clamp(rbSelf.velocity.y, -10f, 0f), 1));
+            // Clamps y to [-10, 0] while grounded; any upward velocity becomes zero.
+            rbSelf.velocity = new Vector3(rbSelf.velocity.x, Mathf.Clamp(rbSelf.velocity.y, -10f, 0f), rbSelf.velocity.z);
             //constraints downwards velocity
         } else if (rbSelf.velocity.y < 0)
         {

@@ -89,6 +89,9 @@ public class JobTests : LevelTest
         player.SendMessage("OnTriggerStay", C("Ground"));
         Engine.Frame();
         Assert.Equal(0, body.velocity.y);
+        body.velocity = new Vector3(0, -2, 0);
+        Engine.Frame();
+        Assert.Equal(-2 - 9.81f * 1.5f * 0.02f, body.velocity.y, 4);
     }
 
     [Fact]
@@ -399,6 +402,15 @@ public class JobTests : LevelTest
         Assert.False(sound.isPlaying);
 
         mixer.playSoundOnEnable = true;
+        Engine.Frame();
+        EyeManager.eyeHealth = 100;
+        Engine.Frame(2);
+        Assert.True(sound.isPlaying);
+        sound.Stop();
+        Engine.Frame(2);
+        Assert.False(sound.isPlaying);
+        EyeManager.eyeHealth = 0;
+        Engine.Frame(2);
         EyeManager.eyeHealth = 100;
         Engine.Frame(2);
         Assert.True(sound.isPlaying);
